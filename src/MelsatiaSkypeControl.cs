@@ -329,7 +329,9 @@ namespace ZenleNix
     private static System.Drawing.Font fntCallList2 = new System.Drawing.Font("Arial", 7, FontStyle.Regular);
     private static Color clrLabel1 = Color.FromArgb(132, 192, 252);
     private static Color clrLabel2 = Color.FromArgb(132, 192, 252);
-    private static System.Drawing.StringFormat fmtMenu = System.Drawing.StringFormat.GenericDefault;
+    // Mono hands out one shared GenericDefault, which text drawn without a format also uses, so
+    // the formats that get changed here are copies.
+    private static System.Drawing.StringFormat fmtMenu = new System.Drawing.StringFormat(System.Drawing.StringFormat.GenericDefault);
 
     /// <summary>
     /// Only one instance is routed callbacks. A second control built later replaces the first in
@@ -466,7 +468,7 @@ namespace ZenleNix
       for(int nIndex = 0; nIndex < lbUsers.Items.Count; nIndex++)
       {
         SkypeUserListItem ExistingItem = (SkypeUserListItem)lbUsers.Items[nIndex];
-        int nCompare = string.Compare(Text, ExistingItem.FullName, true);
+        int nCompare = string.Compare(Text, ExistingItem.ToString(), true);
         if(nCompare < 0)
         {
           // Insert the new item in the same position as the existing item if the new item
@@ -1706,6 +1708,9 @@ namespace ZenleNix
         LockWindowUpdate(this.Handle); // this supresses the not so attractive white background draw before the entrie item is drawn
         lbUsers.Items.RemoveAt(Index);
         lbUsers.Items.Insert(Index, Item);
+        // Mono keeps each item's measured height until Refresh, so the reinsert alone is not
+        // measured again there.
+        lbUsers.Refresh();
         // The reinserted item comes back unselected, so its selection has to be restored by hand.
         // Without this the list would drop the item that was just clicked.
         if(Selected)
@@ -2151,7 +2156,7 @@ namespace ZenleNix
       bool bAcceptCall = (pnlProgramStatus.Text.IndexOf("Click to answer") != -1);
       Rectangle rectProg = sbdevent.Bounds;
       sbdevent.Graphics.FillRectangle(bAcceptCall ? new SolidBrush(Color.Green) : brushControl, rectProg);
-      StringFormat fmt = StringFormat.GenericDefault;
+      StringFormat fmt = new StringFormat(StringFormat.GenericDefault);
       fmt.LineAlignment = StringAlignment.Center;
       sbdevent.Graphics.DrawString(pnlProgramStatus.Text, sbdevent.Font, new SolidBrush(bAcceptCall ? Color.White : Color.Black), rectProg, fmt);            
     }
@@ -2205,7 +2210,7 @@ namespace ZenleNix
 
     private void mnuStatusDoNotDisturb_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
     {
-      DrawMenuStatus(e, "Do Not Distrub", 4);
+      DrawMenuStatus(e, "Do Not Disturb", 4);
     }
 
     private void mnuStatusInvisible_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
