@@ -148,7 +148,7 @@ namespace SKYPEAPILib
         public void OpenChatWindow(string[] Handles) { SkypeClient.OpenWindow("chat", Handles); }
         public void OpenFileTransferWindow(string[] Handles) { SkypeClient.OpenWindow("send file", Handles); }
         public void OpenProfileWindow(string Handle) { SkypeClient.OpenWindow("profile", new string[] { Handle }); }
-        public void ShowSkypeWindow() { SkypeClient.OpenWindow("main window", null); }
+        public void ShowSkypeWindow() { SkypeClient.OpenWindow("main", null); }
 
         internal void RaiseAPIStatusChanged(SkypeAPIAttachmentStatus Status) { APIStatusChanged?.Invoke(Status); }
         internal void RaiseUserStatusChanged(SkypeOnlineStatus Status) { UserStatusChanged?.Invoke(Status); }
