@@ -174,14 +174,13 @@ namespace SKYPEAPILib
         internal static Call PlaceCall(AccessClass Client, string Target)
         {
             bool bPSTN = Regex.IsMatch(Target, @"^\+\d+$");
-            Call NewCall = new Call();
+            Call NewCall = null;
             lock (s_lock)
             {
                 User Partner = s_users.Find(u => u.Handle == Target);
-                if (Partner == null && !bPSTN)
-                    NewCall = null;
-                else
+                if (Partner != null || bPSTN)
                 {
+                    NewCall = new Call();
                     NewCall.ID = s_nextCallId++;
                     NewCall.PartnerHandle = Target;
                     NewCall.PartnerDisplayName = Partner == null ? "" : Partner.DisplayName;
