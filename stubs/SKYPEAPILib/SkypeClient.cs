@@ -169,31 +169,38 @@ namespace SKYPEAPILib
         }
 
         /// <summary>
+        /// A new call with the partner, starting now; it joins the history.
+        /// </summary>
+        static Call AddCall(string PartnerHandle, string PartnerDisplayName, SkypeCallType Type)
+        {
+            Call NewCall = new Call();
+            NewCall.PartnerHandle = PartnerHandle;
+            NewCall.PartnerDisplayName = PartnerDisplayName;
+            NewCall.Timestamp = DateTime.Now;
+            NewCall.Type = Type;
+            lock (s_lock)
+            {
+                NewCall.ID = s_nextCallId++;
+                s_calls.Add(NewCall);
+            }
+            return NewCall;
+        }
+
+        /// <summary>
         /// A call to a known user (P2P) or to a "+number" (PSTN) rings, then is in progress.
         /// </summary>
         internal static Call PlaceCall(AccessClass Client, string Target)
         {
             bool bPSTN = Regex.IsMatch(Target, @"^\+\d+$");
-            Call NewCall = null;
+            User Partner;
             lock (s_lock)
-            {
-                User Partner = s_users.Find(u => u.Handle == Target);
-                if (Partner != null || bPSTN)
-                {
-                    NewCall = new Call();
-                    NewCall.ID = s_nextCallId++;
-                    NewCall.PartnerHandle = Target;
-                    NewCall.PartnerDisplayName = Partner == null ? "" : Partner.DisplayName;
-                    NewCall.Timestamp = DateTime.Now;
-                    NewCall.Type = bPSTN ? SkypeCallType.cltOutgoingPSTN : SkypeCallType.cltOutgoingP2P;
-                    s_calls.Add(NewCall);
-                }
-            }
-            if (NewCall == null)
+                Partner = s_users.Find(u => u.Handle == Target);
+            if (Partner == null && !bPSTN)
             {
                 Client.RaiseError(1, "Cannot call " + Target + ": no such user or number");
                 return null;
             }
+            Call NewCall = AddCall(Target, Partner == null ? "" : Partner.DisplayName, bPSTN ? SkypeCallType.cltOutgoingPSTN : SkypeCallType.cltOutgoingP2P);
             SetCallStatus(NewCall, SkypeCallProgress.clsRinging);
             SetCallStatus(NewCall, SkypeCallProgress.clsInProgress);
             return NewCall;
@@ -276,19 +283,7 @@ namespace SKYPEAPILib
             else if (f.Length == 4 && f[0] == "USER" && f[2] == "BUDDYSTATUS")
                 SetBuddyStatus(f[1], int.Parse(f[3]));
             else if (f.Length == 3 && f[0] == "CALL" && f[2] == "RINGING")
-            {
-                Call NewCall = new Call();
-                NewCall.PartnerHandle = f[1];
-                NewCall.PartnerDisplayName = UserOf(f[1]).DisplayName;
-                NewCall.Timestamp = DateTime.Now;
-                NewCall.Type = f[1].StartsWith("+") ? SkypeCallType.cltIncomingPSTN : SkypeCallType.cltIncomingP2P;
-                lock (s_lock)
-                {
-                    NewCall.ID = s_nextCallId++;
-                    s_calls.Add(NewCall);
-                }
-                SetCallStatus(NewCall, SkypeCallProgress.clsRinging);
-            }
+                SetCallStatus(AddCall(f[1], UserOf(f[1]).DisplayName, f[1].StartsWith("+") ? SkypeCallType.cltIncomingPSTN : SkypeCallType.cltIncomingP2P), SkypeCallProgress.clsRinging);
             else if (f.Length == 2 && f[0] == "ATTACHMENT")
                 foreach (AccessClass Client in Clients)
                     Client.RaiseAPIStatusChanged((SkypeAPIAttachmentStatus)Array.IndexOf(s_arrAttachWords, f[1]));
