@@ -1706,11 +1706,17 @@ namespace ZenleNix
         // MeasureItem again and pick up the new height. Locking window updates for that span stops
         // the list from flashing a blank item between the remove and the insert.
         LockWindowUpdate(this.Handle); // this supresses the not so attractive white background draw before the entrie item is drawn
+        // Mono's list box neither shifts the other selected indices on RemoveAt and Insert nor
+        // keeps the last one, so the other contacts' selection is taken before and set again after.
+        int[] idxs = ListBoxGetSelectedItems(lbUsers);
         lbUsers.Items.RemoveAt(Index);
         lbUsers.Items.Insert(Index, Item);
         // Mono keeps each item's measured height until Refresh, so the reinsert alone is not
         // measured again there.
         lbUsers.Refresh();
+        foreach(int i in idxs)
+          if(i != Index)
+            lbUsers.SetSelected(i, true);
         // The reinserted item comes back unselected, so its selection has to be restored by hand.
         // Without this the list would drop the item that was just clicked.
         if(Selected)
@@ -1821,7 +1827,7 @@ namespace ZenleNix
       {
         int nActualIndex = idxs[nIndex - 1];
         SkypeUserListItem Item = (SkypeUserListItem)lbUsers.Items[nActualIndex];
-        switch(MessageBox.Show(this, "Remove " + Item.FullName + " from contact list?", "Confirm Contact Removal", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+        switch(MessageBox.Show(this, "Remove " + Item.ToString() + " from contact list?", "Confirm Contact Removal", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
         {
           case DialogResult.Yes:
             break;

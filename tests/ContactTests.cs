@@ -15,9 +15,10 @@ namespace MelsatiaSkypeControl.Tests
             Assert.Equal("Skype Contacts (3 of 4)", Field<Label>("lblUsers").Text);
             Assert.Equal(48, Users.GetItemHeight(2));
             Assert.Equal(16, Users.GetItemHeight(1));
-            Select(1, 2);
+            // The grown contact shrinks back; the last contact, added to the selection, stays in it.
+            Select(2, 3);
             Assert.Equal(16, Users.GetItemHeight(2));
-            Assert.Equal(new[] { 1, 2 }, ZenleNix.MelsatiaSkypeControl.ListBoxGetSelectedItems(Users));
+            Assert.Equal(new[] { 2, 3 }, ZenleNix.MelsatiaSkypeControl.ListBoxGetSelectedItems(Users));
         }
     }
 }

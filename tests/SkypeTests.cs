@@ -50,10 +50,15 @@ namespace MelsatiaSkypeControl.Tests
             Settle();
             Assert.Equal(4, Users.Items.Count);
 
-            int Asked = 0;
-            Answer(Form => ++Asked == 1 ? DialogResult.No : DialogResult.Yes, () => Users.ContextMenu.MenuItems[4].PerformClick());
+            // Each prompt names the contact as shown (Mono's message box keeps its text in msgbox_text).
+            string Prompts = "";
+            Answer(Form =>
+            {
+                Prompts += Form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form) + ";";
+                return Prompts.Contains(";Remove") ? DialogResult.Yes : DialogResult.No;
+            }, () => Users.ContextMenu.MenuItems[4].PerformClick());
             WaitFor(() => Users.Items.Count == 3);
-            Assert.Equal(2, Asked);
+            Assert.Equal("Remove David Brown from contact list?;Remove bob from contact list?;", Prompts);
             Assert.Equal(new[] { "Alice Smith", "Carol Jones", "David Brown" }, Names(Users));
         }
 
