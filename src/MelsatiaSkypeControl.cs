@@ -1671,6 +1671,8 @@ namespace ZenleNix
       if((e.State & DrawItemState.Focus) == DrawItemState.Focus && !bMultiSelect) 
         ControlPaint.DrawFocusRectangle(g, new Rectangle(0, 0, e.Bounds.Width, e.Bounds.Height));
       e.Graphics.DrawImage(p, e.Bounds.Left, e.Bounds.Top);
+      g.Dispose();
+      p.Dispose();
     }
     private void lbUsers_MeasureItem(object sender, System.Windows.Forms.MeasureItemEventArgs e)
     {
@@ -1996,6 +1998,8 @@ namespace ZenleNix
       if((e.State & DrawItemState.Focus) == DrawItemState.Focus) 
         ControlPaint.DrawFocusRectangle(g, new Rectangle(0, 0, e.Bounds.Width, e.Bounds.Height));
       e.Graphics.DrawImage(p, e.Bounds.Left, e.Bounds.Top);
+      g.Dispose();
+      p.Dispose();
     }
     #endregion
     #region Dial Pad Textboxes
@@ -2154,17 +2158,18 @@ namespace ZenleNix
         Image img = imagesStatus.Images[Convert.ToInt32(statusBar1.Tag)];
         sbdevent.Graphics.DrawImage(img, rect.Left, rect.Top);
         rect.Offset(18, 0);
-        sbdevent.Graphics.DrawString(pnlUserStatus.Text, sbdevent.Font, new SolidBrush(Color.Black), rect);
+        sbdevent.Graphics.DrawString(pnlUserStatus.Text, sbdevent.Font, Brushes.Black, rect);
         return;
       }
       // The panel text alone marks an incoming call: any text containing "Click to answer" turns
       // the panel green, and a click on it answers the call.
       bool bAcceptCall = (pnlProgramStatus.Text.IndexOf("Click to answer") != -1);
       Rectangle rectProg = sbdevent.Bounds;
-      sbdevent.Graphics.FillRectangle(bAcceptCall ? new SolidBrush(Color.Green) : brushControl, rectProg);
+      sbdevent.Graphics.FillRectangle(bAcceptCall ? Brushes.Green : brushControl, rectProg);
       StringFormat fmt = new StringFormat(StringFormat.GenericDefault);
       fmt.LineAlignment = StringAlignment.Center;
-      sbdevent.Graphics.DrawString(pnlProgramStatus.Text, sbdevent.Font, new SolidBrush(bAcceptCall ? Color.White : Color.Black), rectProg, fmt);            
+      sbdevent.Graphics.DrawString(pnlProgramStatus.Text, sbdevent.Font, bAcceptCall ? Brushes.White : Brushes.Black, rectProg, fmt);            
+      fmt.Dispose();
     }
 
     private void DrawMenuStatus(DrawItemEventArgs e, string Text, int Status)
@@ -2181,10 +2186,12 @@ namespace ZenleNix
         g.DrawImage(img, itemRect.Left, itemRect.Top);
         itemRect.Offset(18, 2);
       }
-      g.DrawString(Text, e.Font, new SolidBrush(Color.Black), itemRect.Left, itemRect.Top);
+      g.DrawString(Text, e.Font, Brushes.Black, itemRect.Left, itemRect.Top);
       if((e.State & DrawItemState.Focus) == DrawItemState.Focus) 
         ControlPaint.DrawFocusRectangle(g, new Rectangle(0, 0, e.Bounds.Width, e.Bounds.Height));
       e.Graphics.DrawImage(p, e.Bounds.Left, e.Bounds.Top);
+      g.Dispose();
+      p.Dispose();
     }
 
     private void mnuStatusOffline_DrawItem(object sender, System.Windows.Forms.DrawItemEventArgs e)
