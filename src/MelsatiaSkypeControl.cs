@@ -129,8 +129,8 @@ namespace ZenleNix
     private string[] m_arriSelectedUsers = null;
     private string m_striUserToAdd = "";
     private SkypeOnlineStatus m_statusNew = SkypeOnlineStatus.olsOffline;
-    private string[] m_striUsersToRemove = null;
-    private string[] m_striConferenceCallToPlace = null;
+    private string[] m_arriUsersToRemove = null;
+    private string[] m_arriConferenceCallToPlace = null;
 
     private readonly object LockActiveCalls = new object(); 
     private readonly object LockActiveIncomingCalls = new object();
@@ -288,13 +288,13 @@ namespace ZenleNix
       {
         string[] arriValue;
         lock(LockUsersToRemove)
-          arriValue = m_striUsersToRemove;
+          arriValue = m_arriUsersToRemove;
         return arriValue;
       }
       set
       {
         lock(LockUsersToRemove)
-          m_striUsersToRemove = value;
+          m_arriUsersToRemove = value;
       }
     }
     private string[] ConferenceCallToPlace
@@ -303,13 +303,13 @@ namespace ZenleNix
       {
         string[] arriValue;
         lock(LockConferenceCallToPlace)
-          arriValue = m_striConferenceCallToPlace;
+          arriValue = m_arriConferenceCallToPlace;
         return arriValue;
       }
       set
       {
         lock(LockConferenceCallToPlace)
-          m_striConferenceCallToPlace = value;
+          m_arriConferenceCallToPlace = value;
       }
     }
     #endregion
