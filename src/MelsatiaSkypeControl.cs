@@ -1660,9 +1660,9 @@ namespace ZenleNix
           string DisplayStr = "";
           // Only the text after the first space of Country is shown. For example, "XY Country" is
           // shown as "Country"; a value with no space is shown whole.
-          int LastSpace = Item.Country.IndexOf(" ");
-          if(LastSpace != -1)
-            DisplayStr += Item.Country.Substring(LastSpace + 1);
+          int FirstSpace = Item.Country.IndexOf(" ");
+          if(FirstSpace != -1)
+            DisplayStr += Item.Country.Substring(FirstSpace + 1);
           else
             DisplayStr += Item.Country;
           g.DrawString(DisplayStr, fntText, brushFont, CountryRect);
@@ -1908,13 +1908,13 @@ namespace ZenleNix
     {
       if(lbUsers.SelectedItem == null)
         return;
-      int[] SelectedUsers = ListBoxGetSelectedItems(lbUsers);
+      int[] idxs = ListBoxGetSelectedItems(lbUsers);
       // One selected contact gets a plain call; more than one becomes a conference call. Both are
       // handed to the worker.
-      switch (SelectedUsers.Length)
+      switch (idxs.Length)
       {
         case 1:
-          SkypeUserListItem Item = ((SkypeUserListItem)lbUsers.Items[SelectedUsers[0]]);
+          SkypeUserListItem Item = (SkypeUserListItem)lbUsers.Items[idxs[0]];
           CallToPlace = Item.Handle;
           m_evtPlaceCall.Set();
           break;
@@ -1922,10 +1922,10 @@ namespace ZenleNix
           // This should never happen!
           break;
         default:
-          string[] arriUsers = new string[SelectedUsers.Length];
-          for(int nUser = 0; nUser < SelectedUsers.Length; nUser++)
+          string[] arriUsers = new string[idxs.Length];
+          for(int nUser = 0; nUser < idxs.Length; nUser++)
           {
-            Item = ((SkypeUserListItem)lbUsers.Items[SelectedUsers[nUser]]);
+            Item = (SkypeUserListItem)lbUsers.Items[idxs[nUser]];
             arriUsers[nUser] = Item.Handle;
           }
           ConferenceCallToPlace = arriUsers;
