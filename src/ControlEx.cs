@@ -33,7 +33,7 @@ namespace ZenleNix
             else
                 name2 = user2.Handle;
 
-            return (String.Compare(name1, name2));
+            return String.Compare(name1, name2);
         }
 
     }

@@ -1639,7 +1639,7 @@ namespace ZenleNix
       g.FillRectangle(bSelected ? brushSelected : brushUnselected, TopRect);
       Rectangle txtRect = new Rectangle(0, 0, e.Bounds.Width, e.Bounds.Height);
       // The contact's online status value is used directly as an index into imagesStatus.
-      Image img = imagesStatus.Images[(int)(Item.Status)];
+      Image img = imagesStatus.Images[(int)Item.Status];
       g.DrawImage(img, txtRect.Left + 1, txtRect.Top + 1);
       txtRect.Offset(18, 1);
       // A single selected item gets a white name over a black shadow drawn 1 px down and right.
@@ -1941,8 +1941,7 @@ namespace ZenleNix
     {
       if(Me == null)
         return;
-      MelsatiaSkypeControl This = MelsatiaSkypeControl.Me;
-      This.UpdateUserStatus(User.Handle, Status);
+      Me.UpdateUserStatus(User.Handle, Status);
     }
     void UpdateUserStatus(string Handle, SkypeOnlineStatus Status)
     {
@@ -2178,7 +2177,7 @@ namespace ZenleNix
       Graphics g = Graphics.FromImage(p);
       Rectangle itemRect = new Rectangle(0, 0, e.Bounds.Width, e.Bounds.Height);
       bool bSelected = ((e.State & DrawItemState.Selected) == DrawItemState.Selected);
-      g.FillRectangle(((e.State & DrawItemState.Selected) == DrawItemState.Selected) ? brushSelected : brushMenu, itemRect);
+      g.FillRectangle(bSelected ? brushSelected : brushMenu, itemRect);
       // A negative status draws text only, without an icon or the 18 px text offset.
       if(Status > -1) 
       {
@@ -2352,7 +2351,7 @@ namespace ZenleNix
       e.Graphics.FillRectangle(((e.State & DrawItemState.Selected) == DrawItemState.Selected) ? brushSelected : brushMenu, rect);
       e.Graphics.DrawImage(img, rect.Left, rect.Top);
       rect.Offset(18, 0);
-      e.Graphics.DrawString((mnuUser.MenuItems[e.Index]).Text, fntCallList, brushFont, rect, fmtMenu);
+      e.Graphics.DrawString(mnuUser.MenuItems[e.Index].Text, fntCallList, brushFont, rect, fmtMenu);
       e.DrawFocusRectangle();
     }
 
@@ -2451,10 +2450,7 @@ namespace ZenleNix
           // Only status values 1 and 3 are acted on. Any text that is not a number is dropped by
           // the empty catch.
           if(nStatusVal == 1 || nStatusVal == 3)
-          {
-            MelsatiaSkypeControl This = MelsatiaSkypeControl.Me;
-            This.UpdateBuddyStatus(strUser, nStatusVal);
-          }
+            Me.UpdateBuddyStatus(strUser, nStatusVal);
         }
         catch(Exception) {}
       }
@@ -2463,8 +2459,7 @@ namespace ZenleNix
     {
       if(Me == null)
         return;
-      MelsatiaSkypeControl This = MelsatiaSkypeControl.Me;
-      This.pnlProgramStatus.Text = "Error: " + Message;
+      Me.pnlProgramStatus.Text = "Error: " + Message;
     }
     private void UpdateBuddyStatus(string User, int Status)
     {
